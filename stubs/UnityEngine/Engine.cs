@@ -121,14 +121,15 @@ namespace UnityEngine
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
         {
             hitInfo = default;
-            Box start = origin.Numerics, step = Box.Normalize(direction.Numerics);
             if (direction.Numerics == Box.Zero) return false;
+            Box start = origin.Numerics, step = Box.Normalize(direction.Numerics);
             foreach (var collider in Engine.Active<Collider>().Where(c => !c.isTrigger))
             {
                 var low = collider.transform.position.Numerics - collider.size.Numerics / 2;
                 var high = low + collider.size.Numerics;
                 if (Box.Clamp(start, low, high) == start) continue;
-                Box enter = Box.Min((low - start) / step, (high - start) / step), leave = Box.Max((low - start) / step, (high - start) / step);
+                Box toLow = (low - start) / step, toHigh = (high - start) / step;
+                Box enter = Box.Min(toLow, toHigh), leave = Box.Max(toLow, toHigh);
                 float near = MathF.Max(MathF.Max(enter.X, enter.Y), enter.Z);
                 if (near >= 0 && near <= MathF.Min(MathF.Min(leave.X, leave.Y), leave.Z) && near <= maxDistance)
                 {
