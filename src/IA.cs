@@ -45,7 +45,9 @@ public class IA : MonoBehaviour
 
         // começa um loop while
         // a condição do loop observa se houve alguma interseção de colisão entre a IA e um objeto na cena
-        while (Physics.Raycast(transform.position, transform.up, out RaycastHit raios, 0.51f))
+        // se todas as direções estão bloqueadas, para depois de 100 voltas e tenta de novo no próximo frame.
+        int voltas = 0;
+        while (voltas++ < 100 && Physics.Raycast(transform.position, transform.up, out RaycastHit raios, 0.51f))
         {
             // se a IA encosta em um objeto na cena, ela roda um múltiplo aleatório de 90 graus no eixo z.
             // isso faz a IA mudar de sentido no mapa.

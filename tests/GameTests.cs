@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -97,6 +98,9 @@ public class GameTests
         Assert.True(Program.end.activeSelf);
         Assert.Equal("Game Over!", Program.endText.text);
         Assert.Equal(0, Time.timeScale);
+        // In a dead end whose way out is the ball, the enemy's turns all meet something.
+        Assert.True(Task.Run(() => Play(new[] { " P.", "#G#", " # " }, "0.1")).Wait(5000));
+        Assert.Equal("Game Over!", Program.endText.text);
     }
 
     [Fact]
