@@ -39,8 +39,7 @@ public class IA : MonoBehaviour
         // adiciona rápidos passos do valor de velocidade vezes a direção atual ao transform da IA.
         transform.Translate(direcaoAtual * velocidade * Time.deltaTime);
 
-        // The ray length 0.51 matches the raycast below so the debug line shows the real detection
-        // range.
+        // The last argument is how long, in seconds, the debug line stays drawn.
         Debug.DrawRay(transform.position, transform.up, Color.green, 0.51f);
 
         // começa um loop while
