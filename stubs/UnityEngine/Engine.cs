@@ -1,5 +1,5 @@
-// A plain stand-in for Unity's static classes and the host's frame, not Unity: only what the
-// scripts in src/ and the host (example/ and tests/) call, with the rules the scripts rest on.
+// A plain stand-in for Unity's static classes and frame, not Unity: only what src/ and its host
+// call, with the rules the scripts rest on.
 using System;
 using System.Collections.Generic;
 using System.Linq;

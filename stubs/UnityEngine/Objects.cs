@@ -1,5 +1,4 @@
-// A plain stand-in for Unity's objects, components and values, not Unity: only what the scripts
-// in src/ and the host (example/ and tests/) call.
+// A plain stand-in for Unity's objects and values, not Unity: only what src/ and its host call.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
