@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using Box = System.Numerics.Vector3;
+using Vector = System.Numerics.Vector3;
 
 namespace UnityEngine
 {
@@ -45,7 +45,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     var (a, b) = (colliders[i], colliders[j]);
-                    var gap = Box.Abs(a.transform.position.Numerics - b.transform.position.Numerics) - (a.size.Numerics + b.size.Numerics) / 2;
+                    var gap = Vector.Abs(a.transform.position.Numerics - b.transform.position.Numerics) - (a.size.Numerics + b.size.Numerics) / 2;
                     if (gap.X >= 0 || gap.Y >= 0 || gap.Z >= 0) continue;
                     if (a.GetComponent<Rigidbody>() == null && b.GetComponent<Rigidbody>() == null) continue;
                     now.Add((a, b));
@@ -121,15 +121,15 @@ namespace UnityEngine
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
         {
             hitInfo = default;
-            if (direction.Numerics == Box.Zero) return false;
-            Box start = origin.Numerics, step = Box.Normalize(direction.Numerics);
+            if (direction.Numerics == Vector.Zero) return false;
+            Vector start = origin.Numerics, step = Vector.Normalize(direction.Numerics);
             foreach (var collider in Engine.Active<Collider>().Where(c => !c.isTrigger))
             {
                 var low = collider.transform.position.Numerics - collider.size.Numerics / 2;
                 var high = low + collider.size.Numerics;
-                if (Box.Clamp(start, low, high) == start) continue;
-                Box toLow = (low - start) / step, toHigh = (high - start) / step;
-                Box enter = Box.Min(toLow, toHigh), leave = Box.Max(toLow, toHigh);
+                if (Vector.Clamp(start, low, high) == start) continue;
+                Vector toLow = (low - start) / step, toHigh = (high - start) / step;
+                Vector enter = Vector.Min(toLow, toHigh), leave = Vector.Max(toLow, toHigh);
                 float near = MathF.Max(MathF.Max(enter.X, enter.Y), enter.Z);
                 if (near >= 0 && near <= MathF.Min(MathF.Min(leave.X, leave.Y), leave.Z) && near <= maxDistance)
                 {
