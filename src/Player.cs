@@ -29,7 +29,7 @@ public class Player : MonoBehaviour
     /// <summary>
     /// These fields are never read; the Aux locals in Update do the work.
     /// </summary>
-    private bool dirCerta, flag2;
+    private bool obstaculoProx, obstaculoAtual;
 
     // total de pontuação;
     private int pontuacaoAtual = 0;
@@ -77,7 +77,7 @@ public class Player : MonoBehaviour
         proxDirecao = new Vector3(x, 0, z);
 
         // variáveis auxiliares de checagem de obstáculos;
-        bool dirCertaAux = false, flag2Aux = false;
+        bool obstaculoProxAux = false, obstaculoAtualAux = false;
 
         // checa, por raycast a partir de cada ponto, se há obstáculo na próxima direção;
         foreach (Transform pt in pontosCheck)
@@ -87,7 +87,7 @@ public class Player : MonoBehaviour
             Debug.DrawRay(pt.position, proxDirecao, Color.green, 0.02f);
             if (Physics.Raycast(pt.position, proxDirecao, 0.02f))
             {
-                dirCertaAux = true;
+                obstaculoProxAux = true;
             }
         }
         // checa se há obstáculo na direção atual;
@@ -99,19 +99,19 @@ public class Player : MonoBehaviour
             // With direcaoAtual zero the raycast has no direction and should find nothing.
             if (Physics.Raycast(pt.position, direcaoAtual, 0.02f))
             {
-                flag2Aux = true;
+                obstaculoAtualAux = true;
             }
 
         }
         // se a próxima direção está livre, ela passa a ser a atual;
-        if (!dirCertaAux)
+        if (!obstaculoProxAux)
         {
             // The turn is only taken once every check point is clear, which buffers a key until
             // the gap is reached.
             direcaoAtual = proxDirecao;
         }
         // se há obstáculo na direção atual, para o player com Vector3.zero.
-        if (flag2Aux)
+        if (obstaculoAtualAux)
         {
             // This runs after the switch, so a blocked current direction stops the player even
             // when a new one was accepted.
